@@ -24,6 +24,7 @@ namespace EvriNor.FlowCharts
     [XmlInclude(typeof(EvriNor.FlowCharts.Quests.QuestLink))]
     [XmlInclude(typeof(EvriNor.FlowCharts.Quests.ObjectiveNode))]
     [XmlInclude(typeof(EvriNor.FlowCharts.Quests.QuestNode))]
+    [XmlInclude(typeof(EvriNor.FlowCharts.Quests.ConditionalNode))]
     [XmlInclude(typeof(EvriNor.FlowCharts.Conversations.TalkNode))]
     [XmlInclude(typeof(EvriNor.FlowCharts.Conversations.DialogueNode))]
     [XmlInclude(typeof(EvriNor.FlowCharts.Conversations.TriggerConversationNode))]
