@@ -427,15 +427,14 @@ namespace LanteMex
             }
         }
 
-        #region unused sorting methods
+        #region advanced sorting methods
 
         /// <summary>
-        /// Reporting false tells binding clients not to call ApplySort with a
-        /// ListSortDescriptionCollection, which throws NotSupportedException.
+        /// Binding clients may call ApplySort with a ListSortDescriptionCollection.
         /// </summary>
         public bool SupportsAdvancedSorting
         {
-            get { return false; }
+            get { return true; }
         }
 
         public ListSortDescriptionCollection SortDescriptions
@@ -449,7 +448,12 @@ namespace LanteMex
         /// <param name="sorts">Collection of sort descriptions.</param>
         public void ApplySort(ListSortDescriptionCollection sorts)
         {
-            throw new NotSupportedException();
+            // Each ApplySortCore call makes its property the primary key, so the descriptions
+            // are applied from last to first and the first one ends up primary.
+            for (int i = sorts.Count - 1; i >= 0; --i)
+            {
+                ApplySortCore(sorts[i].PropertyDescriptor, sorts[i].SortDirection);
+            }
         }
 
         #endregion
