@@ -1,0 +1,93 @@
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using EvriNor;
+using EvriNor.FlowCharts.Conversations;
+using NUnit.Framework;
+
+namespace Tests
+{
+    public class ClassExtenderTests
+    {
+        public class TalkExtras
+        {
+            [SortedProperty(70)]
+            public int Level { get; set; }
+
+            public string Mood { get; set; }
+        }
+
+        [SetUp]
+        public void Register()
+        {
+            ClassExtender.CreateClassExtenderDescriptor(typeof(TalkNode), typeof(TalkExtras));
+        }
+
+        [Test]
+        public void PropertyGridViewTransfersAndPropertyStrings()
+        {
+            TalkNode node = new TalkNode { NodeID = 4 };
+            ClassExtender extender = node.ClassExtender;
+            extender.TransferToDynamicProperties();
+
+            PropertyDescriptorCollection properties = extender.GetProperties();
+            CollectionAssert.AreEqual(
+                new[] { "NodeID", "NotSkippable", "Level", "IsQuestionNode", "IsTempText", "PlayType", "Persistence", "NoPlayRandomWeight", "DisplayType", "Comments" },
+                properties.Cast<PropertyDescriptor>().Take(10).Select(p => p.Name));
+            Assert.AreEqual(4, properties["NodeID"].GetValue(extender));
+
+            properties["Comments"].SetValue(extender, "edited");
+            properties["Level"].SetValue(extender, 3);
+            extender.TransferToNativeProperties();
+            Assert.AreEqual("edited", node.Comments);
+            CollectionAssert.AreEquivalent(new[] { "Level,3", "Mood," }, extender.GetPropertyStrings());
+
+            extender.SetPropertyStrings(new[] { "Level,7", "Mood,calm, then cross", "Gone,1", ",2" });
+            Assert.AreEqual(7, extender.DynamicProperties["Level"]);
+
+            ConversationData data = new ConversationData();
+            data.Nodes.Add(node);
+            string file = Path.GetTempFileName();
+            try
+            {
+                ConversationData.Save(data, file);
+                ClassExtender loaded = ConversationData.Load(file).GetNodeByID(4).ClassExtender;
+                Assert.AreEqual(7, loaded.DynamicProperties["Level"]);
+                Assert.AreEqual("calm, then cross", loaded.DynamicProperties["Mood"]);
+                Assert.IsFalse(loaded.DynamicProperties.ContainsKey("Gone"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Test]
+        public void DescriptorMarksNativeAndCategorisesProperties()
+        {
+            PropertyDescriptorCollection properties = new TalkNode().ClassExtender.GetProperties();
+
+            Assert.IsNull(properties["Links"]);
+            Assert.IsNull(properties["SpeakerGuid"]);
+            Assert.IsNotNull(properties["NodeID"].Attributes[typeof(NativePropertyAttribute)]);
+            Assert.IsNull(properties["Mood"].Attributes.OfType<NativePropertyAttribute>().FirstOrDefault());
+            Assert.AreEqual("Comments", properties["ActorDirection"].Category);
+            Assert.AreEqual("Common", properties["NodeID"].Category);
+            Assert.AreEqual("Project Specific", properties["Mood"].Category);
+        }
+
+        [Test]
+        public void OnlyTheFirstSourceIsAttached()
+        {
+            TalkNode first = new TalkNode { Comments = "first" };
+            ClassExtender extender = new ClassExtender(first);
+            extender.SetSourceObject(new TalkNode { Comments = "second" });
+            extender.TransferToDynamicProperties();
+            Assert.AreSame(first, extender.SourceObject);
+            Assert.AreEqual("first", extender.DynamicProperties["Comments"]);
+
+            extender.ClearSourceObject();
+            Assert.AreEqual(0, extender.DynamicProperties.Count);
+        }
+    }
+}
