@@ -99,11 +99,12 @@ namespace EvriNor.FlowCharts.Conversations
                 {
                     // Other play types lay the children out as one chain in ChildNodeIDs order,
                     // each child the parent of the next, so GenerateNodeRuns puts them in a single
-                    // run. Their own links are not followed in this branch.
+                    // run. Their own links are not followed in this branch, and a child already
+                    // recorded is not recorded again.
                     DepthNode lastNode = parentNode;
                     foreach (int id in bankNode.ChildNodeIDs)
                     {
-                        if (m_depthList.Find(s => s.Node == node) == null)
+                        if (m_depthList.Find(s => s.Node == table[id]) == null)
                         {
                             DepthNode newNode = new DepthNode(lastNode, table[id]);
                             m_depthList.Add(newNode);
