@@ -73,7 +73,7 @@ namespace EvriNor.FlowCharts.Quests
         public override object Clone()
         {
             QuestData data = this.MemberwiseClone() as QuestData;
-            data.Nodes.Clear();
+            data.Nodes = new List<FlowChartNode>();
             this.Nodes.ForEach(delegate(FlowChartNode s) { data.Nodes.Add(s.Clone() as FlowChartNode); });
             return data;
         }
