@@ -62,7 +62,7 @@ namespace Tests
             Node<TalkNode>(data, 4).ContainerNodeID = 3;
             Node<TalkNode>(data, 5).ContainerNodeID = 3;
             Node<ChatterNode>(data, 6);
-            Node<TriggerConversationNode>(data, 7);
+            Node<TriggerConversationNode>(data, 7).Conditionals.Components.Add(new ConditionalCall("Boolean IsDay()", new List<string>()) { Not = true });
             data.Bookmarks[0] = new Bookmark { Type = BookmarkType.Node, Name = "#START", NodeID = 1 };
             data.CharacterMappings.Add(new ConversationData.CharacterMapping(System.Guid.NewGuid(), "guard"));
             return data;
@@ -81,6 +81,7 @@ namespace Tests
             Assert.AreEqual(BookmarkType.Node, loaded.Bookmarks[0].Type);
             Assert.AreEqual(BookmarkType.Unassigned, loaded.Bookmarks[11].Type);
             Assert.AreEqual("Wave(hi)", loaded.GetNodeByID(2).OnEnterScripts[0].Data.ToString());
+            Assert.IsTrue(((ConditionalCall)loaded.GetNodeByID(7).Conditionals.Components[0]).Not);
             Assert.IsTrue(loaded.GetNodeByID(3).Contains(5));
             Assert.IsNull(loaded.GetNodeByID(9));
 
