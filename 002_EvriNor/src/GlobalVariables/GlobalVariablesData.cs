@@ -207,7 +207,8 @@ namespace EvriNor.GlobalVariables
             {
                 if (root.Path.Contains("\\"))
                 {
-                    root.Path = root.Path.Substring(root.Path.LastIndexOf("\\"));
+                    // Only the last segment's name is kept, without its backslash.
+                    root.Path = root.Path.Substring(root.Path.LastIndexOf("\\") + 1);
                 }
                 UpdateFolderPaths(root);
             }
