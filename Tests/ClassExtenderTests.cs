@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using System.IO;
 using System.Linq;
 using EvriNor;
 using EvriNor.FlowCharts.Conversations;
@@ -47,19 +46,10 @@ namespace Tests
 
             ConversationData data = new ConversationData();
             data.Nodes.Add(node);
-            string file = Path.GetTempFileName();
-            try
-            {
-                ConversationData.Save(data, file);
-                ClassExtender loaded = ConversationData.Load(file).GetNodeByID(4).ClassExtender;
-                Assert.AreEqual(7, loaded.DynamicProperties["Level"]);
-                Assert.AreEqual("calm, then cross", loaded.DynamicProperties["Mood"]);
-                Assert.IsFalse(loaded.DynamicProperties.ContainsKey("Gone"));
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            ClassExtender loaded = SaveLoad.RoundTrip(data, ConversationData.Save, ConversationData.Load).GetNodeByID(4).ClassExtender;
+            Assert.AreEqual(7, loaded.DynamicProperties["Level"]);
+            Assert.AreEqual("calm, then cross", loaded.DynamicProperties["Mood"]);
+            Assert.IsFalse(loaded.DynamicProperties.ContainsKey("Gone"));
         }
 
         [Test]

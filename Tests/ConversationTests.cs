@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.IO;
 using System.Linq;
 using EvriNor.FlowCharts;
 using EvriNor.FlowCharts.Conversations;
@@ -21,16 +20,7 @@ namespace Tests
 
         static ConversationData SaveAndLoad(ConversationData data)
         {
-            string file = Path.GetTempFileName();
-            try
-            {
-                ConversationData.Save(data, file);
-                return ConversationData.Load(file);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            return SaveLoad.RoundTrip(data, ConversationData.Save, ConversationData.Load);
         }
 
         static SortedDictionary<int, FlowChartNode> Table(FlowChartData chart)

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using EvriNor.GlobalVariables;
 using NUnit.Framework;
@@ -27,17 +26,7 @@ namespace Tests
             Assert.AreEqual("Quests\\Main", main.Path);
             Assert.AreEqual("Quests\\Main\\Side", side.Path);
 
-            string file = Path.GetTempFileName();
-            GlobalVariablesData loaded;
-            try
-            {
-                GlobalVariablesData.Save(data, file);
-                loaded = GlobalVariablesData.Load(file);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            GlobalVariablesData loaded = SaveLoad.RoundTrip(data, GlobalVariablesData.Save, GlobalVariablesData.Load);
 
             Assert.AreEqual(5, loaded.GetGlobalVariable("gold").InitialValue);
             Assert.IsNull(loaded.GetGlobalVariable("silver"));

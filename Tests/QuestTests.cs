@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using EvriNor.FlowCharts;
 using EvriNor.FlowCharts.Quests;
@@ -8,20 +7,6 @@ namespace Tests
 {
     public class QuestTests
     {
-        static QuestData SaveAndLoad(QuestData data)
-        {
-            string file = Path.GetTempFileName();
-            try
-            {
-                QuestData.Save(data, file);
-                return QuestData.Load(file);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
-        }
-
         [Test]
         public void QuestSavesAndLoadsNodesEventsAndEndStates()
         {
@@ -41,7 +26,7 @@ namespace Tests
             quest.Events.Add(new QuestEventLocation { EventID = 5, TriggerObject = "Cave" });
             quest.Events.Add(new QuestEventInteract { EventID = 6, DisplayName = "Pull", Object = "Lever" });
 
-            QuestData loaded = SaveAndLoad(quest);
+            QuestData loaded = SaveLoad.RoundTrip(quest, QuestData.Save, QuestData.Load);
 
             CollectionAssert.AreEqual(new[] { FlowChartNodeType.Quest, FlowChartNodeType.Objective, FlowChartNodeType.Conditional },
                 loaded.Nodes.Select(n => n.NodeType));

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using EvriNor.Tools;
 using NUnit.Framework;
@@ -20,17 +19,7 @@ namespace Tests
             lookup.EntryLists.Add(new ObjectGuidEntryList("levels/forest.level"));
             lookup.GlobalEntryList.Add(new ObjectGuidEntryList("global.level"));
 
-            string file = Path.GetTempFileName();
-            ObjectGuidLookup loaded;
-            try
-            {
-                ObjectGuidLookup.Save(lookup, file);
-                loaded = ObjectGuidLookup.Load(file);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            ObjectGuidLookup loaded = SaveLoad.RoundTrip(lookup, ObjectGuidLookup.Save, ObjectGuidLookup.Load);
 
             loaded.EntryLists.Sort();
             CollectionAssert.AreEqual(new[] { "levels/forest.level", "levels/inn.level" }, loaded.EntryLists.Select(l => l.Filename));
@@ -54,17 +43,7 @@ namespace Tests
             data.UserTooltips.Add(new UserTooltipData.UserTooltip("EvriNor.FlowCharts.BankNode", "BankNodePlayType", "How the bank plays"));
             data.UserTooltips.Add(new UserTooltipData.UserTooltip("EvriNor.FlowCharts.BankNode", "Comments", "Bank notes"));
 
-            string file = Path.GetTempFileName();
-            UserTooltipData loaded;
-            try
-            {
-                UserTooltipData.Save(data, file);
-                loaded = UserTooltipData.Load(file);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            UserTooltipData loaded = SaveLoad.RoundTrip(data, UserTooltipData.Save, UserTooltipData.Load);
 
             Assert.AreEqual("Notes for writers", loaded.GetTooltipText("EvriNor.FlowCharts.Conversations.TalkNode", "Comments"));
             Assert.AreEqual(string.Empty, loaded.GetTooltipText("EvriNor.FlowCharts.Conversations.TalkNode", "comments"));
