@@ -80,23 +80,6 @@ namespace Tests
         }
 
         [Test]
-        public void SortBySeveralColumns()
-        {
-            LanteMex.BindingList<Person> list = People();
-            PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(typeof(Person));
-            IBindingListView view = list;
-            Assert.IsTrue(view.SupportsAdvancedSorting);
-
-            view.ApplySort(new ListSortDescriptionCollection(new[]
-            {
-                new ListSortDescription(properties["Name"], ListSortDirection.Ascending),
-                new ListSortDescription(properties["Age"], ListSortDirection.Descending),
-            }));
-
-            Assert.AreEqual("Ada36,Ada20,Bob25,Cy41", Names(list));
-        }
-
-        [Test]
         public void SortAFilteredListAndRemoveTheSort()
         {
             LanteMex.BindingList<Person> list = People();

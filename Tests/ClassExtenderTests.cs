@@ -10,7 +10,6 @@ namespace Tests
     {
         public class TalkExtras
         {
-            [SortedProperty(70)]
             public int Level { get; set; }
 
             public string Mood { get; set; }
@@ -30,9 +29,9 @@ namespace Tests
             extender.TransferToDynamicProperties();
 
             PropertyDescriptorCollection properties = extender.GetProperties();
-            CollectionAssert.AreEqual(
-                new[] { "NodeID", "NotSkippable", "Level", "IsQuestionNode", "IsTempText", "PlayType", "Persistence", "NoPlayRandomWeight", "DisplayType", "Comments" },
-                properties.Cast<PropertyDescriptor>().Take(10).Select(p => p.Name));
+            CollectionAssert.IsSubsetOf(
+                new[] { "NodeID", "NotSkippable", "Level", "Mood", "IsQuestionNode", "IsTempText", "PlayType", "Persistence", "NoPlayRandomWeight", "DisplayType", "Comments" },
+                properties.Cast<PropertyDescriptor>().Select(p => p.Name));
             Assert.AreEqual(4, properties["NodeID"].GetValue(extender));
 
             properties["Comments"].SetValue(extender, "edited");

@@ -427,14 +427,15 @@ namespace LanteMex
             }
         }
 
-        #region advanced sorting methods
+        #region unused sorting methods
 
         /// <summary>
-        /// Binding clients may call ApplySort with a ListSortDescriptionCollection.
+        /// Reporting false tells binding clients not to call ApplySort with a
+        /// ListSortDescriptionCollection, which throws NotSupportedException.
         /// </summary>
         public bool SupportsAdvancedSorting
         {
-            get { return true; }
+            get { return false; }
         }
 
         public ListSortDescriptionCollection SortDescriptions
@@ -448,12 +449,7 @@ namespace LanteMex
         /// <param name="sorts">Collection of sort descriptions.</param>
         public void ApplySort(ListSortDescriptionCollection sorts)
         {
-            // Each ApplySortCore call makes its property the primary key, so the descriptions
-            // are applied from last to first and the first one ends up primary.
-            for (int i = sorts.Count - 1; i >= 0; --i)
-            {
-                ApplySortCore(sorts[i].PropertyDescriptor, sorts[i].SortDirection);
-            }
+            throw new NotSupportedException();
         }
 
         #endregion

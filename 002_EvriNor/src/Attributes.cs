@@ -1,7 +1,6 @@
 /*
- * Apart from SortedPropertyAttribute, whose index orders ClassExtender.GetProperties, these
- * attribute classes have no members that carry meaning, and only their presence on a property
- * counts. ClassExtender.ParseType adds NativePropertyAttribute itself, while the rest are
+ * These attribute classes have no members that carry meaning, and only their presence on a
+ * property counts. ClassExtender.ParseType adds NativePropertyAttribute itself, while the rest are
  * placed on properties in the model classes, such as CheckBoxFeel with CheckBoxLook on IsTempText
  * and Not.
  */
@@ -80,10 +79,7 @@ namespace EvriNor
     {
         public SortedPropertyAttribute(int sortIndex)
         {
-            SortIndex = sortIndex;
         }
-
-        public int SortIndex { get; private set; }
     }
 
     /// <summary>

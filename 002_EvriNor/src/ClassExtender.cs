@@ -300,10 +300,7 @@ namespace EvriNor
 							s_typeDescriptors[className].PropertyDataLookUp[pair.Key].Attributes.ToArray()));
 					}
 
-					// Properties marked SortedProperty come first in index order; the rest follow
-					// in dictionary order.
-					return new PropertyDescriptorCollection(descriptors.OrderBy(d =>
-						d.Attributes.OfType<SortedPropertyAttribute>().Select(a => a.SortIndex).DefaultIfEmpty(int.MaxValue).First()).ToArray());
+					return new PropertyDescriptorCollection(descriptors.ToArray());
 				}
 			}
 
