@@ -13,6 +13,12 @@ namespace Tests
             public int Age { get; set; }
         }
 
+        public class Part
+        {
+            public decimal Price { get; set; }
+            public char Grade { get; set; }
+        }
+
         static LanteMex.BindingList<Person> People()
         {
             LanteMex.BindingList<Person> list = new LanteMex.BindingList<Person>();
@@ -39,6 +45,14 @@ namespace Tests
             view.Filter = "Name = 'Bob' or Age > '40'";
             Assert.AreEqual("Bob25,Cy41", Names(list));
 
+            view.Filter = "(Name = 'Bob') or (Age > '40')";
+            Assert.AreEqual("Bob25,Cy41", Names(list));
+
+            view.Filter = "Name = 'Bob' and Age > '30' or Age > '40'";
+            Assert.AreEqual("Cy41", Names(list));
+            view.Filter = "Age > '30' and Name = 'Cy' or Name = 'Bob' and Age < '30'";
+            Assert.AreEqual("Bob25,Cy41", Names(list));
+
             view.RemoveFilter();
             Assert.AreEqual("Ada36,Bob25,Cy41,Ada20", Names(list));
         }
@@ -50,6 +64,9 @@ namespace Tests
             Assert.Throws<ArgumentException>(() => list.Filter = "Age");
             Assert.Throws<InvalidOperationException>(() => list.Filter = "Height > '3'");
             Assert.IsNull(list.Filter);
+            list.Add(new Person { Name = "Eve", Age = 30 });
+            Assert.AreEqual(5, list.DataList.Count);
+            list.RemoveAt(4);
 
             list.Filter = "(Age > '30' or Age < '21') and Name = 'Ada'";
             Assert.AreEqual("Ada36,Ada20", Names(list));
@@ -101,6 +118,33 @@ namespace Tests
 
             list.ApplySort("Age", ListSortDirection.Ascending);
             Assert.AreEqual(1, list.Find("Name", "Bob"));
+
+            list.Insert(0, new Person());
+            Assert.AreEqual(1, list.Find("Name", "Ada"));
+        }
+
+        [Test]
+        public void SortComparesDecimalsAndChars()
+        {
+            LanteMex.BindingList<Part> parts = new LanteMex.BindingList<Part>();
+            parts.Add(new Part { Price = 10m, Grade = 'b' });
+            parts.Add(new Part { Price = 9.5m, Grade = 'c' });
+            parts.Add(new Part { Price = 100m, Grade = 'a' });
+
+            parts.ApplySort("Price", ListSortDirection.Ascending);
+            Assert.AreEqual("9.5,10,100", string.Join(",", parts.Select(p => p.Price.ToString(System.Globalization.CultureInfo.InvariantCulture))));
+            parts.ApplySort("Grade", ListSortDirection.Ascending);
+            Assert.AreEqual("abc", new string(parts.Select(p => p.Grade).ToArray()));
+        }
+
+        [Test]
+        public void ACommittedNewRowStaysOnCancel()
+        {
+            LanteMex.BindingList<Person> list = People();
+            list.AddNew();
+            list.EndNew(4);
+            list.CancelNew(4);
+            Assert.AreEqual(5, list.Count);
         }
     }
 }

@@ -4,8 +4,9 @@
  * piece until a piece holds one comparison, which BindingList<T>.ParseFilter turns into a
  * SingleFilterInfo on a leaf. Each piece before a connector becomes a child tagged with that
  * connector, and the trailing piece becomes a child left at the default And. Evaluation walks the
- * children in order, stopping early on a failing And or a passing Or, and each leaf compares the
- * item's property with the converted value through IComparable.
+ * children in order, with And binding tighter than Or: a failing child skips the rest of its And
+ * group, and a passing group that ends in Or passes the item. Each leaf compares the item's
+ * property with the converted value through IComparable.
  */
 using System;
 using System.Collections.Generic;
@@ -94,9 +95,9 @@ namespace LanteMex
                     return;
                 }
                 string curFilter;
-                // One pair of enclosing parentheses is removed only when the piece both starts
-                // with '(' and ends with ')'.
-                if ((filter[0] == '(') && (filter[filter.Length - 1] == ')'))
+                // One pair of enclosing parentheses is removed only when the '(' that starts the
+                // piece is closed by the ')' that ends it, as in "(A or B)" but not "(A) or (B)".
+                if ((filter[0] == '(') && (ClosingBracketIndex(filter) == filter.Length - 1))
                 {
                     curFilter = filter.Substring(1, filter.Length - 2);
                 }
@@ -199,6 +200,32 @@ namespace LanteMex
             }
 
             /// <summary>
+            /// Gives the index of the ')' that closes the '(' at the start of filter, passing over
+            /// quoted text as ParseFilterSubstring does, or -1 when it is never closed.
+            /// </summary>
+            private static int ClosingBracketIndex(string filter)
+            {
+                int depth = 0;
+                bool stringOpen = false;
+                for (int i = 0; i < filter.Length; ++i)
+                {
+                    if ((filter[i] == '\'') && (!stringOpen || (filter[i - 1] != '\\')))
+                    {
+                        stringOpen = !stringOpen;
+                    }
+                    else if (!stringOpen && (filter[i] == '('))
+                    {
+                        depth++;
+                    }
+                    else if (!stringOpen && (filter[i] == ')') && (--depth == 0))
+                    {
+                        return i;
+                    }
+                }
+                return -1;
+            }
+
+            /// <summary>
             /// Public method to call with argument of item to apply filter to.
             /// </summary>
             /// <param name="item">object to apply filter to.</param>
@@ -235,21 +262,29 @@ namespace LanteMex
                 /// <returns>true if passes filter, false if not</returns>
                 public bool ApplyFilter(object item)
                 {
-                    // With children A(And), B(Or), C(And): if A fails, the result is false; if A
-                    // and B pass, the result is true because B is Or; if A passes, B fails and C
-                    // passes, the loop ends and returns C's result, true.
+                    // And binds tighter than Or: the children form groups that each end at an Or
+                    // child, and the item passes when every child of one group passes. With
+                    // children A(And), B(Or), C(And): if A and B pass, the result is true because B
+                    // is Or; if A or B fails, B is skipped and the result is C's.
                     if (Nodes.Count > 0)
                     {
                         bool retVal = true;
+                        bool groupFailed = false;
                         FilterNode previousNode = null;
                         foreach (FilterNode node in Nodes)
                         {
-                            if (previousNode == null)
+                            if (groupFailed)
+                            {
+                                // The rest of a failed group is skipped up to its closing Or child.
+                                groupFailed = (node.SQLOperator == SQLOperator.And);
+                                previousNode = node;
+                            }
+                            else if (previousNode == null)
                             {
                                 retVal = node.ApplyFilter(item);
                                 if ((node.SQLOperator == SQLOperator.And) && (!retVal))
                                 {
-                                    return false;
+                                    groupFailed = true;
                                 }
                                 else if ((node.SQLOperator == SQLOperator.Or) && (retVal))
                                 {
@@ -262,17 +297,17 @@ namespace LanteMex
                             }
                             else
                             {
-                                // A later child returns false when it fails and either it or the
-                                // child before it is And, and returns true when it passes and is
-                                // Or; otherwise evaluation continues with the next child.
+                                // A later child that fails fails its group, whose remaining And
+                                // children are then skipped; one that passes and is Or ends a
+                                // passing group and returns true.
                                 retVal = node.ApplyFilter(item);
                                 if ((previousNode.SQLOperator == SQLOperator.And) && (!retVal))
                                 {
-                                    return false;
+                                    groupFailed = (node.SQLOperator == SQLOperator.And);
                                 }
                                 else if ((node.SQLOperator == SQLOperator.And) && (!retVal))
                                 {
-                                    return false;
+                                    groupFailed = true;
                                 }
                                 else if ((node.SQLOperator == SQLOperator.Or))
                                 {

@@ -140,8 +140,9 @@ namespace LanteMex
                 {
                     item = Items[i];
                     // Equals is called on the item's boxed value, so the key must have the same
-                    // type: a property holding int 5 does not equal a key of 5L.
-                    if (propToSearch.GetValue(item, null).Equals(key))
+                    // type: a property holding int 5 does not equal a key of 5L. A null value
+                    // matches nothing.
+                    if (object.Equals(propToSearch.GetValue(item, null), key))
                     {
                         return i;
                     }
@@ -272,14 +273,15 @@ namespace LanteMex
             m_sortProperties.Insert(0, sortPair);
 
             List<SortNode> sortList = new List<SortNode>();
-            // The IComparable check throws InvalidOperationException before any item is moved.
-            Type propType = prop.PropertyType.GetInterface("IComparable");
+            // The IComparable check, on the property actually sorted by, throws
+            // InvalidOperationException before any item is moved.
+            Type propType = propToSortBy.PropertyType.GetInterface("IComparable");
 
             if (propType == null)
             {
                 throw new InvalidOperationException("Cannot sort by "
-                    + prop.Name + ". This"
-                    + prop.PropertyType.ToString()
+                    + propToSortBy.Name + ". This"
+                    + propToSortBy.PropertyType.ToString()
                     + " does not implement IComparable");
             }
 
@@ -423,8 +425,9 @@ namespace LanteMex
                 // sorted at 10 entries, a grid commits row 10, the data list now holds 11, so the
                 // row is sorted into place and the stored count becomes 11.
                 ApplySortCore(m_sortPropertyValue, m_sortDirectionValue);
-                base.EndNew(itemIndex);
             }
+            // The row is committed in every case, so a later CancelNew leaves it in place.
+            base.EndNew(itemIndex);
         }
 
         #region unused sorting methods
@@ -571,7 +574,7 @@ namespace LanteMex
                 {
                     return (valA as string).CompareTo(valB as string) * sortOrder;
                 }
-                else if ((valA.GetType().IsPrimitive) && (valA.GetType() != typeof(bool)))
+                else if ((valA.GetType().IsPrimitive) && (valA.GetType() != typeof(bool)) && (valA.GetType() != typeof(char)))
                 {
                     // prioritive type is either int, uint, long, byte
                     decimal decA = Convert.ToDecimal(valA);
@@ -592,10 +595,15 @@ namespace LanteMex
                         return -1 * sortOrder;
                     }
                 }
+                else if (valA is IComparable)
+                {
+                    // Every other comparable type, including bool, char, decimal, DateTime and
+                    // enums, is compared by its own CompareTo.
+                    return (valA as IComparable).CompareTo(valB) * sortOrder;
+                }
                 else
                 {
-                    // Every other type, including bool, decimal, DateTime and enums, is compared
-                    // by its ToString text.
+                    // Anything else is compared by its ToString text.
                     return valA.ToString().CompareTo(valB.ToString()) * sortOrder;
                 }
             }
@@ -663,6 +671,10 @@ namespace LanteMex
                     }
                 }
 
+                // The FilterTree constructor parses at once, so a bad property name or value
+                // throws InvalidOperationException here, before any state changes.
+                FilterTree filterTree = string.IsNullOrEmpty(value) ? null : new FilterTree(value);
+
                 // Turned off so that the clear and the re-adds raise no per-item events and the
                 // ItemAdded branch does not duplicate items into m_dataList; one Reset is raised
                 // at the end.
@@ -687,9 +699,7 @@ namespace LanteMex
                         ResetList();
                     }
 
-                    // The FilterTree constructor parses at once, so a bad property name or value
-                    // throws InvalidOperationException here, before the new value is stored.
-                    m_filterTree = new FilterTree(value);
+                    m_filterTree = filterTree;
                     ApplyFilter();
                 }
 
