@@ -13,6 +13,8 @@ namespace Tests
             public int Level { get; set; }
 
             public string Mood { get; set; }
+
+            public PersistenceType Repeat { get; set; }
         }
 
         [SetUp]
@@ -38,7 +40,8 @@ namespace Tests
             properties["Level"].SetValue(extender, 3);
             extender.TransferToNativeProperties();
             Assert.AreEqual("edited", node.Comments);
-            CollectionAssert.AreEquivalent(new[] { "Level,3", "Mood," }, extender.GetPropertyStrings());
+            properties["Repeat"].SetValue(extender, PersistenceType.MarkAsRead);
+            CollectionAssert.AreEquivalent(new[] { "Level,3", "Mood,", "Repeat,MarkAsRead" }, extender.GetPropertyStrings());
 
             extender.SetPropertyStrings(new[] { "Level,7", "Mood,calm, then cross", "Gone,1", ",2" });
             Assert.AreEqual(7, extender.DynamicProperties["Level"]);
@@ -48,6 +51,7 @@ namespace Tests
             ClassExtender loaded = SaveLoad.RoundTrip(data, ConversationData.Save, ConversationData.Load).GetNodeByID(4).ClassExtender;
             Assert.AreEqual(7, loaded.DynamicProperties["Level"]);
             Assert.AreEqual("calm, then cross", loaded.DynamicProperties["Mood"]);
+            Assert.AreEqual(PersistenceType.MarkAsRead, loaded.DynamicProperties["Repeat"]);
             Assert.IsFalse(loaded.DynamicProperties.ContainsKey("Gone"));
         }
 
@@ -63,6 +67,16 @@ namespace Tests
             Assert.AreEqual("Comments", properties["ActorDirection"].Category);
             Assert.AreEqual("Common", properties["NodeID"].Category);
             Assert.AreEqual("Project Specific", properties["Mood"].Category);
+        }
+
+        [Test]
+        public void GridViewOfANullValueListsEachPropertyOnce()
+        {
+            ClassExtender extender = new ClassExtender(new TalkNode { Comments = null });
+            Assert.AreEqual(typeof(string), extender.GetProperties()["Comments"].PropertyType);
+
+            PropertyDescriptorCollection filtered = TypeDescriptor.GetProperties(extender, new System.Attribute[] { BrowsableAttribute.Yes, ReadOnlyAttribute.No });
+            Assert.AreEqual(extender.DynamicProperties.Count, filtered.Count);
         }
 
         [Test]

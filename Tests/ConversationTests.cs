@@ -125,6 +125,8 @@ namespace Tests
             Assert.AreEqual("0,1,4,5,2", Ids(new DepthEnumeration(Table(data))));
             CollectionAssert.AreEqual(new[] { "1,4,5", "2" }, data.GenerateNodeRuns().Select(r => string.Join(",", r.Nodes.Select(n => n.NodeID))));
             Assert.AreEqual(4, data.GetAllLinks().Count);
+            Assert.AreEqual(0, new ConversationData().GenerateNodeRuns().Count);
+            Assert.AreEqual("", Ids(new BreadthEnumeration(new SortedDictionary<int, FlowChartNode>())));
             Assert.AreEqual(-1, new ConversationData { Nodes = { new TalkNode(), new TalkNode { NodeID = 4, Links = { new DialogueLink(4, 0) { PointsToGhost = true } } } } }.GetPrecedingNodeID(4));
         }
 

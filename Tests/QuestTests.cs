@@ -54,6 +54,13 @@ namespace Tests
             Assert.AreEqual(2, quest.Nodes.Count);
             Assert.AreEqual(0, quest.Nodes[0].Links.Count);
             Assert.AreNotSame(quest.Nodes[0], copy.Nodes[0]);
+
+            QuestNode node = new QuestNode { ObjectiveRootNode = new ObjectiveNode { AddendumIDs = { 4 } } };
+            QuestNode nodeCopy = (QuestNode)node.Clone();
+            nodeCopy.EndStates.Add(new QuestEndState());
+            nodeCopy.ObjectiveRootNode.AddendumIDs.Clear();
+            Assert.AreEqual(0, node.EndStates.Count);
+            Assert.AreEqual(1, node.ObjectiveRootNode.AddendumIDs.Count);
         }
 
         [Test]

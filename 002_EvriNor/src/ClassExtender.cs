@@ -284,8 +284,8 @@ namespace EvriNor
 		public PropertyDescriptorCollection GetProperties()
 		{
 			// With a registered descriptor, each entry gets that property's collected attributes,
-			// including the added NativeProperty and Category markers. Each value must be
-			// non-null, because the value's runtime type becomes the descriptor's PropertyType.
+			// including the added NativeProperty and Category markers. GetValueType gives each
+			// descriptor's PropertyType.
 			if (SourceObject != null)
 			{
 				string className = SourceObject.GetType().Name;
@@ -296,7 +296,7 @@ namespace EvriNor
 					foreach (KeyValuePair<string, object> pair in DynamicProperties)
 					{
 						// Copy the attributes.
-						descriptors.Add(new DynamicPropertyDescriptor(this, pair.Key, pair.Value.GetType(),
+						descriptors.Add(new DynamicPropertyDescriptor(this, pair.Key, GetValueType(pair.Key, pair.Value),
 							s_typeDescriptors[className].PropertyDataLookUp[pair.Key].Attributes.ToArray()));
 					}
 
@@ -307,27 +307,47 @@ namespace EvriNor
 			// With no source or no descriptor, entries are shown without any attributes.
 			Attribute[] attributes = new Attribute[0];
 			return new PropertyDescriptorCollection(DynamicProperties.Select(pair =>
-				new DynamicPropertyDescriptor(this, pair.Key, pair.Value.GetType(), attributes)).ToArray());
+				new DynamicPropertyDescriptor(this, pair.Key, GetValueType(pair.Key, pair.Value), attributes)).ToArray());
 		}
 
 		/// <summary>
 		/// The filter attributes themselves become each descriptor's attributes, and the
 		/// descriptor's own collected attributes are not used. An empty filter array returns an
-		/// empty collection.
+		/// empty collection, and any other gives each property once.
 		/// </summary>
 		public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
 		{
 			PropertyDescriptorCollection descriptors = new PropertyDescriptorCollection(null);
-			foreach (Attribute attr in attributes)
+			if (attributes.Length > 0)
 			{
 				// Create descriptors for all the dynamic properties.
 				foreach (DynamicPropertyDescriptor descriptor in
-					DynamicProperties.Select(pair => new DynamicPropertyDescriptor(this, pair.Key, pair.Value.GetType(), attributes)))
+					DynamicProperties.Select(pair => new DynamicPropertyDescriptor(this, pair.Key, GetValueType(pair.Key, pair.Value), attributes)))
 				{
 					descriptors.Add(descriptor);
 				}
 			}
 			return descriptors;
+		}
+
+		/// <summary>
+		/// The stored value's runtime type. A null value, such as an unset string, gives the
+		/// registered property's declared type, or object when no descriptor is registered.
+		/// </summary>
+		private Type GetValueType(string propertyName, object value)
+		{
+			if (value != null)
+			{
+				return value.GetType();
+			}
+
+			ClassExtenderDescriptor descriptor;
+			if (SourceObject != null && s_typeDescriptors.TryGetValue(SourceObject.GetType().Name, out descriptor)
+				&& descriptor.PropertyDataLookUp.ContainsKey(propertyName))
+			{
+				return descriptor.PropertyDataLookUp[propertyName].Type;
+			}
+			return typeof(object);
 		}
 
 		public string GetClassName()
@@ -437,10 +457,12 @@ namespace EvriNor
 							{
 								// Names that are not already in the dictionary are ignored, so
 								// saved properties that are no longer declared are dropped.
-								// Convert.ChangeType turns the text into the declared type, for
-								// example "5" into 5 for an int, and throws if it cannot.
-								DynamicProperties[propName] = Convert.ChangeType(propertyString.Substring(commaIndex + 1),
-									typeDescriptor.PropertyDataLookUp[propName].Type);
+								// Enum.Parse reads an enum's name back, and Convert.ChangeType turns
+								// other text into the declared type, for example "5" into 5 for an
+								// int; both throw if they cannot.
+								Type propType = typeDescriptor.PropertyDataLookUp[propName].Type;
+								string text = propertyString.Substring(commaIndex + 1);
+								DynamicProperties[propName] = propType.IsEnum ? Enum.Parse(propType, text) : Convert.ChangeType(text, propType);
 							}
 						}
 					}

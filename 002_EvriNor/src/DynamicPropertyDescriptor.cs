@@ -83,7 +83,7 @@ namespace EvriNor
 		public override Type PropertyType
 		{
 			// In ClassExtender.GetProperties this is the runtime type of the stored value, not the
-			// declared property type.
+			// declared property type, which stands in only for a null value.
 			get { return m_propertyType; }
 		}
 

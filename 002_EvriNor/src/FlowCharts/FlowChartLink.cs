@@ -81,9 +81,12 @@ namespace EvriNor.FlowCharts
                     PointsToGhost == other.PointsToGhost;
         }
 
+        /// <summary>
+        /// Built from the same members as Equals, so equal links hash alike.
+        /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return FromNodeID ^ (ToNodeID << 16) ^ (PointsToGhost ? 1 : 0);
         }
 
         /// <summary>

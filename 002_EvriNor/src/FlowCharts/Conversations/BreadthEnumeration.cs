@@ -14,7 +14,7 @@ namespace EvriNor.FlowCharts.Conversations
     public class BreadthEnumeration : IEnumerator
     {
         private List<List<FlowChartNode>> m_breadthList = new List<List<FlowChartNode>>();
-        private int m_depthIndex = 0;
+        private int m_depthIndex = -1;
         private int m_childIndex = 0;
 
         public void AddNode(SortedDictionary<int, FlowChartNode> table, FlowChartNode node, int currentDepth)
@@ -88,14 +88,15 @@ namespace EvriNor.FlowCharts.Conversations
 
         public bool MoveNext()
         {
-            // From the reset state, the first call selects level 0, position 0 without further
-            // checks. Later calls step along the level and roll over to position 0 of the next
-            // level, returning false after the last level. No level is ever empty, because a level
-            // is created only when a node is added to it.
+            // From the reset state, which an empty table's constructor also leaves, the first call
+            // selects level 0, position 0, and returns false when there is no level. Later calls
+            // step along the level and roll over to position 0 of the next level, returning false
+            // after the last level. No level is ever empty, because a level is created only when a
+            // node is added to it.
             if (m_depthIndex == -1)
             {
                 ++m_depthIndex;
-                return true;
+                return m_breadthList.Count > 0;
             }
 
             ++m_childIndex;

@@ -160,12 +160,12 @@ namespace EvriNor.FlowCharts.Conversations
 
         public bool MoveNext()
         {
-            // The first call from the reset state moves to index 0. Later calls return false once
-            // the index passes the last record.
+            // The first call from the reset state moves to index 0, and returns false when there is
+            // no record. Later calls return false once the index passes the last record.
             if (m_index == -1)
             {
                 m_index++;
-                return true;
+                return m_depthList.Count > 0;
             }
 
             ++m_index;

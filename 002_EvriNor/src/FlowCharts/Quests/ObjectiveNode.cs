@@ -125,7 +125,10 @@ namespace EvriNor.FlowCharts.Quests
 
 		public override object Clone()
 		{
-			return base.Clone();
+			// The clone gets its own addendum list.
+			ObjectiveNode clone = base.Clone() as ObjectiveNode;
+			clone.AddendumIDs = new List<int>(AddendumIDs);
+			return clone;
 		}
 
 

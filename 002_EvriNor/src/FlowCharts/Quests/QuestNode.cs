@@ -2,7 +2,7 @@
  * QuestNode is a quest flow-chart node with its experience settings and end states. Its string IDs
  * come from NodeID plus fixed offsets, and GetStringIDs collects the base IDs, this node's
  * description and each end state's description. Clone copies members first and then runs
- * CloneLists.
+ * CloneLists, which gives the copy its own end states and objective root.
  */
 using System;
 using System.Collections.Generic;
@@ -145,7 +145,8 @@ namespace EvriNor.FlowCharts.Quests
 
 		/// <summary>
 		/// MemberwiseClone leaves the clone pointing at the original's lists. The CloneLists call
-		/// then applies the list copying from FlowChartNode.
+		/// then applies the list copying from FlowChartNode and copies the end states and the
+		/// objective root node.
 		/// </summary>
 		public override object Clone()
 		{
@@ -167,6 +168,9 @@ namespace EvriNor.FlowCharts.Quests
 			// We must send the node in as a parameter to call the derived version of this function. Otherwise we call the base class version and only
 			// copy the flow chart node lists.
 			base.CloneLists(node);
+			EndStates = new List<QuestEndState>();
+			node.EndStates.ForEach(s => EndStates.Add(s.Clone() as QuestEndState));
+			ObjectiveRootNode = node.ObjectiveRootNode == null ? null : node.ObjectiveRootNode.Clone() as ObjectiveNode;
 		}
 
 		/// <summary>
