@@ -49,9 +49,11 @@ namespace Tests
 
             QuestData copy = (QuestData)quest.Clone();
             copy.Nodes.RemoveAt(1);
+            copy.Events.Add(new QuestEventKill());
             copy.Nodes[0].Links.Add(new QuestLink(0, 1));
 
             Assert.AreEqual(2, quest.Nodes.Count);
+            Assert.AreEqual(0, quest.Events.Count);
             Assert.AreEqual(0, quest.Nodes[0].Links.Count);
             Assert.AreNotSame(quest.Nodes[0], copy.Nodes[0]);
 

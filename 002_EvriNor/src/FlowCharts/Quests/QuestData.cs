@@ -75,6 +75,8 @@ namespace EvriNor.FlowCharts.Quests
             QuestData data = this.MemberwiseClone() as QuestData;
             data.Nodes = new List<FlowChartNode>();
             this.Nodes.ForEach(delegate(FlowChartNode s) { data.Nodes.Add(s.Clone() as FlowChartNode); });
+            data.Events = new List<QuestEvent>();
+            this.Events.ForEach(delegate(QuestEvent s) { data.Events.Add(s.Clone() as QuestEvent); });
             return data;
         }
 
