@@ -301,13 +301,9 @@ namespace LanteMex
                                 // children are then skipped; one that passes and is Or ends a
                                 // passing group and returns true.
                                 retVal = node.ApplyFilter(item);
-                                if ((previousNode.SQLOperator == SQLOperator.And) && (!retVal))
+                                if (!retVal)
                                 {
                                     groupFailed = (node.SQLOperator == SQLOperator.And);
-                                }
-                                else if ((node.SQLOperator == SQLOperator.And) && (!retVal))
-                                {
-                                    groupFailed = true;
                                 }
                                 else if ((node.SQLOperator == SQLOperator.Or))
                                 {

@@ -125,10 +125,20 @@ namespace EvriNor.FlowCharts.Quests
 
 		public override object Clone()
 		{
-			// The clone gets its own addendum list.
-			ObjectiveNode clone = base.Clone() as ObjectiveNode;
-			clone.AddendumIDs = new List<int>(AddendumIDs);
-			return clone;
+			return base.Clone();
+		}
+
+		public override void CloneLists(FlowChartNode node)
+		{
+			base.CloneLists(node);
+
+			ObjectiveNode objectiveNode = node as ObjectiveNode;
+			if (objectiveNode != null)
+			{
+				// A new list is needed because MemberwiseClone left the copy sharing the source's
+				// addendum list.
+				AddendumIDs = new List<int>(objectiveNode.AddendumIDs);
+			}
 		}
 
 
