@@ -77,7 +77,7 @@ namespace EvriNor.FlowCharts
         /// Creates the extender bound to this chart. The FlowChartData constructor does not call
         /// it; the ConversationData constructor does.
         /// </summary>
-        protected void IntClassExtender()
+        protected void InitClassExtender()
         {
             ClassExtender = new ClassExtender();
             ClassExtender.SetSourceObject(this);

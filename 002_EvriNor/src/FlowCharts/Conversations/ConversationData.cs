@@ -69,7 +69,7 @@ namespace EvriNor.FlowCharts.Conversations
             SceneLocation = "SCENE LOCATION";
             SceneTime = "SCENE TIME";
             // Unlike the base chart, a conversation gets its ClassExtender in the constructor.
-            IntClassExtender();
+            InitClassExtender();
         }
 
         public override object Clone()

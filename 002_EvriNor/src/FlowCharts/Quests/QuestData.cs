@@ -67,7 +67,7 @@ namespace EvriNor.FlowCharts.Quests
             NextAddendumID = 0;
             Events = new List<QuestEvent>();
             QuestType = 0;
-            IntClassExtender();
+            InitClassExtender();
         }
 
         public override object Clone()

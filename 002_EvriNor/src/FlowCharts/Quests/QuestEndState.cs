@@ -28,7 +28,7 @@ namespace EvriNor.FlowCharts.Quests
         {
             // Derived and never stored: the property has no setter and is left out of XML.
             // EndStateID 5 gives 30005, and the unset -1 gives 29999.
-            get { return EndStateID + 30000; }
+            get { return EndStateID + QuestNode.EndStateIDOffset; }
         }
 
         [DisplayName("End State ID")]
