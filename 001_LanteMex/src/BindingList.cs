@@ -295,7 +295,6 @@ namespace LanteMex
 
             if (m_sortPropertyValue != null)
             {
-                object template;
                 List<object> propList;
                 List<ListSortDirection> dirList;
                 // For each visible item, copies it into m_unsortedItems and builds a SortNode from
@@ -304,19 +303,18 @@ namespace LanteMex
                 // Filter rebuilds from in RemoveSortCore.
                 foreach (T item in Items)
                 {
-                    template = item;
                     // Store the unsorted list items.
-                    m_unsortedItems.Add((T)template);
+                    m_unsortedItems.Add(item);
                     propList = new List<object>();
                     dirList = new List<ListSortDirection>();
                     foreach (SortPair pair in m_sortProperties)
                     {
                         // Each value is read once per item here, so the sort compares captured
                         // snapshots and does not call the property getters during the sort.
-                        propList.Add(pair.Property.GetValue(template));
+                        propList.Add(pair.Property.GetValue(item));
                         dirList.Add(pair.Direction);
                     }
-                    sortList.Add(new SortNode(template, propList, dirList));
+                    sortList.Add(new SortNode(item, propList, dirList));
                 }
             }
 
@@ -580,8 +578,8 @@ namespace LanteMex
                     decimal decA = Convert.ToDecimal(valA);
                     decimal decB = Convert.ToDecimal(valB);
 
-                    // Primitive values other than bool were converted to decimal just above, so
-                    // different primitive widths compare by numeric value.
+                    // Primitive values other than bool and char were converted to decimal just
+                    // above, so different primitive widths compare by numeric value.
                     if (decA == decB)
                     {
                         return 0;

@@ -135,11 +135,9 @@ namespace LanteMex
         {
             bool wordFound = false;
             int wordCount = 0;
-            char currentChar;
             foreach (char c in sourceString)
             {
-                currentChar = c;
-                if (char.IsWhiteSpace(currentChar) == true)
+                if (char.IsWhiteSpace(c) == true)
                 {
                     if (wordFound == true)
                     {

@@ -79,13 +79,13 @@ namespace LanteMex.Network
 
         public void Send(string msg, string address, int port)
         {
-            var bytes = Encoding.UTF8.GetBytes(msg.ToString());
+            var bytes = Encoding.UTF8.GetBytes(msg);
             Client.Send(bytes, bytes.Length, address, port);
         }
 
         public void Reply(string msg)
         {
-            var bytes = Encoding.UTF8.GetBytes(msg.ToString());
+            var bytes = Encoding.UTF8.GetBytes(msg);
             Client.Send(bytes, bytes.Length, EndPoint);
         }
 

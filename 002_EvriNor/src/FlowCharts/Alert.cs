@@ -27,7 +27,7 @@ namespace EvriNor.FlowCharts
 
         public object Clone()
         {
-            return this.MemberwiseClone() as Alert;
+            return MemberwiseClone();
         }
 
         public override string ToString()

@@ -55,7 +55,7 @@ namespace EvriNor.FlowCharts
 
         public virtual object Clone()
         {
-            return this.MemberwiseClone() as FlowChartLink;
+            return MemberwiseClone();
         }
 
         public override string ToString()

@@ -80,7 +80,7 @@ namespace EvriNor.FlowCharts
                     {
                         string[] names = Enum.GetNames(type);
                         if (names.Length > 0)
-                            list.Add(Enum.GetNames(type)[0]);
+                            list.Add(names[0]);
                         else
                             list.Add(string.Empty);
                     }

@@ -64,7 +64,7 @@ namespace EvriNor.FlowCharts.Conversations
     public override object Clone()
     {
       // MemberwiseClone copies every field, including the settings set in Init, into the new link.
-      return this.MemberwiseClone() as DialogueLink;
+      return MemberwiseClone();
     }
   }
 }

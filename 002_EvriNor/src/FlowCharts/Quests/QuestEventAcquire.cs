@@ -29,7 +29,7 @@ namespace EvriNor.FlowCharts.Quests
     public override object Clone()
     {
       // MemberwiseClone gives a field-by-field copy; Item is a string and needs no deeper copy.
-      return MemberwiseClone() as QuestEvent;
+      return MemberwiseClone();
     }
 
     public override string ToString()

@@ -92,7 +92,7 @@ namespace EvriNor.FlowCharts.Quests
 
     public override object Clone()
     {
-      return MemberwiseClone() as QuestEvent;
+      return MemberwiseClone();
     }
 
     public override string ToString()
