@@ -270,51 +270,28 @@ namespace LanteMex
                     {
                         bool retVal = true;
                         bool groupFailed = false;
-                        FilterNode previousNode = null;
                         foreach (FilterNode node in Nodes)
                         {
                             if (groupFailed)
                             {
                                 // The rest of a failed group is skipped up to its closing Or child.
                                 groupFailed = (node.SQLOperator == SQLOperator.And);
-                                previousNode = node;
-                            }
-                            else if (previousNode == null)
-                            {
-                                retVal = node.ApplyFilter(item);
-                                if ((node.SQLOperator == SQLOperator.And) && (!retVal))
-                                {
-                                    groupFailed = true;
-                                }
-                                else if ((node.SQLOperator == SQLOperator.Or) && (retVal))
-                                {
-                                    return true;
-                                }
-                                else
-                                {
-                                    previousNode = node;
-                                }
                             }
                             else
                             {
-                                // A later child that fails fails its group, whose remaining And
-                                // children are then skipped; one that passes and is Or ends a
-                                // passing group and returns true.
+                                // A child that fails fails its group, whose remaining And children
+                                // are then skipped; one that passes and is Or ends a passing group
+                                // and returns true.
                                 retVal = node.ApplyFilter(item);
                                 if (!retVal)
                                 {
                                     groupFailed = (node.SQLOperator == SQLOperator.And);
                                 }
-                                else if ((node.SQLOperator == SQLOperator.Or))
+                                else if (node.SQLOperator == SQLOperator.Or)
                                 {
-                                    if (retVal == true)
-                                    {
-                                        return true;
-                                    }
+                                    return true;
                                 }
-                                previousNode = node;
                             }
-
                         }
                         return retVal;
                     }
